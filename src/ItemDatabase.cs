@@ -50,8 +50,7 @@ public class ItemDatabase : MonoBehaviour {
 			constructItemDatabase(itemData);
 		}
 		
-		// The effect lists are appended to on every Awake, so a second instance adds a second copy
-		// of each name.
+		// The effect lists are cleared and refilled on every Awake, so each name appears once.
 		constructPotionAndScrollEffects();
 
 		loadItemsDiscoverd();
@@ -174,6 +173,8 @@ public class ItemDatabase : MonoBehaviour {
 	}
 	
 	void constructPotionAndScrollEffects() {
+		potionEffectList.Clear();
+		scrollEffectList.Clear();
 		potionEffectList.Add("Heal");
 		potionEffectList.Add("Mana");
 		potionEffectList.Add("Cure");

@@ -44,6 +44,7 @@ public class LoadScreen : MonoBehaviour {
 	}
 
 	public void resetGame() {
+		ItemDatabase.resetDataBase();
 		sceneToLoad = "Gladiators";
 		loadScene();
 	}

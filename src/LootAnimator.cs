@@ -41,9 +41,9 @@ public class LootAnimator : MonoBehaviour {
 		this.goldBonus = goldBonus;
 		this.crowdBonus = crowdBonus;
 		this.exp = exp;
-		// The step is goldBonus / 0.04, so a bonus of 100 gives 2500 per tick, which finishes the
-		// count in a single tick; 0 becomes 10.
-		this.increment = (int) ((float) goldBonus / (2f * timeToChange));
+		// The step is goldBonus / 100, so the count ascends over about two seconds of ticks; the
+		// step is never below min.
+		this.increment = (int) ((float) goldBonus / (2f / timeToChange));
 		if(increment < min) {
 			increment = min;
 		}

@@ -49,6 +49,9 @@ public class PurchaseIndicatorScreen : MonoBehaviour {
 	}
 
 	public void hideErrorScreen() {
+		if (staticErrorScreen != null) {
+			staticErrorScreen.SetActive (false);
+		}
 	}
 
 	public void check() {
