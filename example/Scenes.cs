@@ -11,7 +11,7 @@ public static class Scenes {
 
 	public const float FRAME = 0.02f;
 	static bool isSetUp;
-	static List<GameObject> built = new List<GameObject> ();
+	static List<GameObject> roots = new List<GameObject> ();
 	static GameObject effectIcon, actionDescription;
 
 	/// <summary>Registers the prefabs once and builds each scene when the engine loads it.</summary>
@@ -24,11 +24,11 @@ public static class Scenes {
 		SceneManager.sceneLoaded += (scene, mode) => build (scene.name);
 	}
 
-	/// <summary>Loads a scene as the engine would, and runs its first frame.</summary>
+	/// <summary>Loads a scene as the engine would (on the next frame), and runs its first frame.</summary>
 	public static void load (string sceneName) {
 		setUp ();
 		SceneManager.LoadScene (sceneName);
-		Engine.Frame (FRAME);
+		run (2 * FRAME);
 	}
 
 	public static void run (float seconds) {
@@ -72,12 +72,13 @@ public static class Scenes {
 
 	static GameObject make (string name, Transform parent = null, float x = 0f) {
 		GameObject go = new GameObject (name);
-		go.SetActive (false);
 		if (parent != null) {
 			go.transform.SetParent (parent);
+		} else {
+			go.SetActive (false);
+			roots.Add (go);
 		}
 		go.transform.localPosition = new Vector3 (x, 0f, 0f);
-		built.Add (go);
 		return go;
 	}
 
@@ -91,7 +92,7 @@ public static class Scenes {
 		GameObject go = make (name, parent);
 		Button b = go.AddComponent<Button> ();
 		b.onClick.AddListener (onClick);
-		text (name + "Label", go.transform, name).gameObject.AddComponent<QuickTranslator> ();
+		text (name + "Label", go.transform, char.ToUpper (name [0]) + name.Substring (1)).gameObject.AddComponent<QuickTranslator> ();
 		return b;
 	}
 
@@ -101,10 +102,14 @@ public static class Scenes {
 		return a;
 	}
 
-	// Activates what was built (the engine wakes a scene once it is all read), but the hidden ones.
+	// Wakes what was built, as the engine wakes a scene once it is all read: the hidden objects
+	// stay inactive, the other roots become active with their children.
 	static void activate (params GameObject[] hidden) {
-		List<GameObject> all = new List<GameObject> (built);
-		built.Clear ();
+		foreach (GameObject go in hidden) {
+			go.SetActive (false);
+		}
+		List<GameObject> all = new List<GameObject> (roots);
+		roots.Clear ();
 		foreach (GameObject go in all) {
 			if (System.Array.IndexOf (hidden, go) < 0) {
 				go.SetActive (true);
@@ -164,6 +169,7 @@ public static class Scenes {
 		MusicPlayer musicPlayer = music.AddComponent<MusicPlayer> ();
 		musicPlayer.currentMusic = make ("music", music.transform).AddComponent<AudioSource> ();
 		musicPlayer.crowd = make ("crowdSound", music.transform).AddComponent<AudioSource> ();
+		musicPlayer.crowd.enabled = false;
 		GameObject canvas = make ("MainCanvas");
 		canvas.tag = "MainCanvas";
 		MenuManager menuManager = canvas.AddComponent<MenuManager> ();
