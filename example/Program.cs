@@ -18,7 +18,10 @@ public static class Program {
 			Console.WriteLine ("> " + line);
 			string held = line.StartsWith ("hold ") ? line.Substring (5) : null;
 			if (held != null) {
-				Scenes.press (held, true);
+				if (!Scenes.press (held, true)) {
+					Console.WriteLine ("(no active button named " + held + ")");
+					held = null;
+				}
 			} else if (!Scenes.tap (line)) {
 				Console.WriteLine ("(no active button named " + line + ")");
 			}

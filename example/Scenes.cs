@@ -48,17 +48,18 @@ public static class Scenes {
 		return true;
 	}
 
-	/// <summary>Presses a button (down) or lets it go (up), as a finger on the screen would.</summary>
-	public static void press (string name, bool down) {
+	/// <summary>Presses a button (down) or lets it go (up), as a finger on the screen would; false when none can be held.</summary>
+	public static bool press (string name, bool down) {
 		GameObject go = GameObject.Find (name);
-		if (go == null) {
-			return;
+		if (go == null || go.GetComponent<IPointerDownHandler> () == null) {
+			return false;
 		}
 		if (down) {
 			go.GetComponent<IPointerDownHandler> ().OnPointerDown (new PointerEventData ());
 		} else {
 			go.GetComponent<IPointerUpHandler> ().OnPointerUp (new PointerEventData ());
 		}
+		return true;
 	}
 
 	public static T find<T> (string name) where T : Component {
