@@ -23,9 +23,7 @@ public class Option : MonoBehaviour {
 
 	public void purchaseDonation(int i) {
 		checkForDonation(i);
-		if(donationThanks != null && i < donationThanks.Length && donationThanks[i] != null) {
-			donationThanks[i].SetActive(true);
-		}
+		donationThanks[i].SetActive(true);
 	}
 
 	public void updateReceipt(string id) {
@@ -33,9 +31,6 @@ public class Option : MonoBehaviour {
 	}
 
 	public void setUpDebugText() {
-		if(debugText == null) {
-			return;
-		}
 		debugText.text = string.Format("adsRemoved: {0} donations: {1}{2}{3} receipt: {4}", PlayerPrefs.GetInt("adsRemoved", 0),
 			PlayerPrefs.GetInt("donation0", 0), PlayerPrefs.GetInt("donation1", 0), PlayerPrefs.GetInt("donation2", 0), PlayerPrefs.GetString("receipt", ""));
 	}
