@@ -51,11 +51,12 @@ public static class Scenes {
 	/// <summary>Presses a button (down) or lets it go (up), as a finger on the screen would; false when none can be held.</summary>
 	public static bool press (string name, bool down) {
 		GameObject go = GameObject.Find (name);
-		if (go == null || go.GetComponent<IPointerDownHandler> () == null) {
+		IPointerDownHandler handler = go == null ? null : go.GetComponent<IPointerDownHandler> ();
+		if (handler == null) {
 			return false;
 		}
 		if (down) {
-			go.GetComponent<IPointerDownHandler> ().OnPointerDown (new PointerEventData ());
+			handler.OnPointerDown (new PointerEventData ());
 		} else {
 			go.GetComponent<IPointerUpHandler> ().OnPointerUp (new PointerEventData ());
 		}
