@@ -195,7 +195,6 @@ public class Effect {
 		}
 		if (effect == null) {
 			effectList.Remove (this);
-			return;
 		} else {
 			Transform effectTransform = effect.GetComponent <Transform> ();
 			if (effectTransform.GetComponent <SplashEffect> () != null) {
@@ -210,6 +209,12 @@ public class Effect {
 		switch (effectName) {
 		case "rogue":
 			this.player.setRogue (false);
+			break;
+		case "manaburn":
+			this.player.setManaBurn (false);
+			break;
+		case "spike":
+			this.player.setSpike (false);
 			break;
 		case "berserk":
 			gameStatus.revertFromBerserk (0);

@@ -169,17 +169,18 @@ public class BattleTests : GameTest {
 	public void endingEffectsUndoBlockFrostAndShields () {
 		GameStatus game = load ("Arena");
 		Player player = game.player, enemy = game.currentEnemy;
-		foreach (string name in new[] { "frostball", "block", "magicshield" }) {
+		foreach (string name in new[] { "frostball", "block", "magicshield", "manaburn" }) {
 			player.setEffect (name, 1);
 		}
 		enemy.setEffect ("magicshield", 2);
-		Assert.True (player.frozen && player.blocking);
+		enemy.setEffect ("spike", 1);
+		Assert.True (player.frozen && player.blocking && player.manaBurn && enemy.spike);
 		Assert.Equal (30, game.chanceToBounce);
 		Assert.Equal (30, enemy.chanceToBounce);
 		game.endTurn (player);
 		Scenes.run (1.1f);
 		Assert.Equal (95, player.health);
-		Assert.False (player.frozen || player.blocking);
+		Assert.False (player.frozen || player.blocking || player.manaBurn || enemy.spike);
 		Assert.Equal (0, game.chanceToBounce);
 		Assert.Equal (30, enemy.chanceToBounce);
 		game.endTurn (player);
