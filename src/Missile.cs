@@ -116,6 +116,7 @@ public class Missile : MonoBehaviour {
 		this.isMagic = isMagic;
 		lifeTime = 0;
 		stop = false;
+		isStuck = false;
 		collided = false;
 		isSpin = false;
 		interrupt = false;

@@ -144,6 +144,10 @@ public class BattleTests : GameTest {
 		Assert.False (missile.gameObject.activeSelf);
 		Assert.Empty (Missile.missileList);
 		Assert.Equal (100, game.currentEnemy.health);
+		missile.stickTo (game.player.transform);
+		ObjectPooler.Destroy (missile.gameObject);
+		Assert.Same (missile, cast (game, "Nobody", "fireball", 15));
+		Assert.Equal (game.player.transform.position.x + 10f, missile.transform.position.x, 0);
 	}
 
 	[Fact]
