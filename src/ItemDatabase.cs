@@ -13,7 +13,7 @@ public class ItemDatabase : MonoBehaviour {
 	private static Sprite[] inventorySprite = null;
 	public static List<string> potionEffectList = new List<string>();
 	public static List<string> scrollEffectList = new List<string>();
-	private bool[] itemsDiscovered;
+	private static bool[] itemsDiscovered;
 	/// <summary>
 	/// Ten slots match the ten potion effects, indexed by Item.potionID; unsaved slots read back as
 	/// "n/a".

@@ -50,6 +50,8 @@ public class TownTests : GameTest {
 		load ("Gladiators");
 		Assert.True (database ().isItemDiscovered (potion.itemIndex));
 		Item sword = database ().FetchItemByID (0);
+		sword.discover ();
+		Assert.True (database ().isItemDiscovered (sword.itemIndex));
 		PlayerPrefs.SetString ("language", "de");
 		Assert.Equal ("Kurzschwert", sword.getTitle ());
 		Assert.Equal ("Ein einfaches Eisenschwert.", sword.getDescription ());
