@@ -21,7 +21,7 @@ public class QuickHideShow : MonoBehaviour {
 				}
 			}
 		}
-		if (objectsToHideOrShow != null) {
+		if (hideOnEnable && objectsToHideOrShow != null) {
 			for (int i = 0; i < objectsToHideOrShow.Length; i++) {
 				objectsToHideOrShow [i].SetActive (false);
 			}
