@@ -45,7 +45,7 @@ public class ItemDatabase : MonoBehaviour {
 		
 		// The JSON is parsed only once per run, because the list is static and never cleared.
 		if(database.Count == 0) {
-            TextAsset asset = (TextAsset) Resources.Load<TextAsset>("Setup/Items");
+            TextAsset asset = Resources.Load<TextAsset>("Setup/Items");
 			JsonData itemData = JsonMapper.ToObject(asset.text);
 			constructItemDatabase(itemData);
 		}

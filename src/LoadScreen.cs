@@ -78,7 +78,7 @@ public class LoadScreen : MonoBehaviour {
 		// This needs an object tagged "MainCanvas" that carries a MenuManager.
 		Transform canvas = GameObject.FindWithTag("MainCanvas").GetComponent<Transform>();
 
-		canvas.GetComponent<MenuManager>().ShowMenu(((Transform)GetComponent<Transform>()).GetComponent<Menu>());
+		canvas.GetComponent<MenuManager>().ShowMenu(GetComponent<Transform>().GetComponent<Menu>());
 		resetGame();
 		switchToQuote();
 		// The pending reset flag is cleared after the reset load has started.

@@ -43,7 +43,7 @@ public class LootAnimator : MonoBehaviour {
 		this.exp = exp;
 		// The step is goldBonus / 100, so the count ascends over about two seconds of ticks; the
 		// step is never below min.
-		this.increment = (int) ((float) goldBonus / (2f / timeToChange));
+		this.increment = (int) (goldBonus / (2f / timeToChange));
 		if(increment < min) {
 			increment = min;
 		}

@@ -414,7 +414,7 @@ public class Missile : MonoBehaviour {
 			
 			// sets player effect:
 			player.setEffect(potionEffect, extraTurns);
-			player.playSound("missile_collision_0",(float)0.1);
+			player.playSound("missile_collision_0",0.1f);
 			
 		} else if(missileName == "bomb"){
 			
@@ -428,7 +428,7 @@ public class Missile : MonoBehaviour {
 			spriteChild.GetComponent<Transform>().SetParent(playerTransform.GetChild(0));
 			createSplashEffect("throwable");	
 			player.applyDamage((int)damage,"white","spear",0);
-			player.playSound("missile_collision_0",(float)0.1);
+			player.playSound("missile_collision_0",0.1f);
 			
 		}else{
 
@@ -438,7 +438,7 @@ public class Missile : MonoBehaviour {
 			}
 
 			// plays collision sound on parent:
-			player.playSound("missile_collision_0",(float)0.1);
+			player.playSound("missile_collision_0",0.1f);
 
 			createSplashEffect(missileName);
 			

@@ -64,7 +64,7 @@ public class ObjectPooler : MonoBehaviour{
 		foreach(GameObject obj in loadObjects){
 			// Two copies of each effect, one of each spell and explosion.
 			for (int i=0; i < 2; i++){
-				GameObject newObject = Instantiate(obj) as GameObject;
+				GameObject newObject = Instantiate(obj);
 				// Names are set to the prefab name without Unity's clone suffix, since instantiate
 				// looks them up by name.
 				newObject.name = loadObjects[currentObj].name;
@@ -84,7 +84,7 @@ public class ObjectPooler : MonoBehaviour{
 		
 		foreach(GameObject obj in loadObjects){
 			for (int i=0; i < 1; i++){
-				GameObject newObject = Instantiate(obj) as GameObject;
+				GameObject newObject = Instantiate(obj);
 				newObject.name = loadObjects[currentObj].name;
 				newObject.GetComponent<Transform>().SetParent(currentTransform);
 				newObject.SetActive(false);
@@ -102,7 +102,7 @@ public class ObjectPooler : MonoBehaviour{
 		
 		foreach(GameObject obj in loadObjects){
 			for (int i=0; i < 1; i++){
-				GameObject newObject = Instantiate(obj) as GameObject;
+				GameObject newObject = Instantiate(obj);
 				newObject.name = loadObjects[currentObj].name;
 				newObject.GetComponent<Transform>().SetParent(currentTransform);
 				newObject.SetActive(false);
@@ -163,15 +163,15 @@ public class ObjectPooler : MonoBehaviour{
 			
 			switch(str){
 			case "CBT":
-				foundObject = Instantiate(extraPool[0]) as GameObject;
+				foundObject = Instantiate(extraPool[0]);
 				break;
 
 			case "dust":
-				foundObject = Instantiate(extraPool[1]) as GameObject;
+				foundObject = Instantiate(extraPool[1]);
 				break;
 
 		case "textBubble":
-			foundObject = Instantiate(extraPool[2]) as GameObject;
+			foundObject = Instantiate(extraPool[2]);
 			break;
 
 			default:

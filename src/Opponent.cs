@@ -104,7 +104,7 @@ public class Opponent : MonoBehaviour
 		
 		private void initSplash()
 		{
-				GameObject splash = Instantiate(Splash) as GameObject;
+				GameObject splash = Instantiate(Splash);
 				splash.transform.SetParent(opponent.transform);
 
 				// Place the splash on the opponent.
