@@ -85,10 +85,10 @@ public class GameStatus : MonoBehaviour {
 		}
 		// The buttons refresh once after stamina, mana, turn, frozen or the effects changed.
 		string state = currentStamina + " " + currentMana + " " + (turn == player) + " " + player.frozen + " " + player.getEffectList().Count;
-		bool changeOccured = state != lastState;
+		bool changeOccurred = state != lastState;
 		lastState = state;
 		foreach(PointerListener button in actionButtons) {
-			button.update(deltaTime, changeOccured);
+			button.update(deltaTime, changeOccurred);
 		}
 	}
 

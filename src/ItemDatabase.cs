@@ -53,7 +53,7 @@ public class ItemDatabase : MonoBehaviour {
 		// The effect lists are cleared and refilled on every Awake, so each name appears once.
 		constructPotionAndScrollEffects();
 
-		loadItemsDiscoverd();
+		loadItemsDiscovered();
 	
 		// load() must run before the effect loop so that isCreated decides between rerolling and
 		// reading saved effects.
@@ -95,7 +95,7 @@ public class ItemDatabase : MonoBehaviour {
 	/// The array is sized to the catalogue and indexed by itemIndex, which is load order and not
 	/// item ID.
 	/// </summary>
-	private void loadItemsDiscoverd() {
+	private void loadItemsDiscovered() {
 		Debug.Log("Load items discovered" + database.Count);
 		itemsDiscovered = new bool[database.Count];
 		for(int i = 0; i < itemsDiscovered.Length; ++i) {

@@ -16,7 +16,7 @@ public class ObjectPooler : MonoBehaviour{
 	private static List<GameObject> extraPool = new List<GameObject>();
 	private static List<GameObject> objectPool = new List<GameObject>(); 
 	private static Transform currentTransform;
-	private static Transform tranform;
+	private static Transform poolerTransform;
 
 
 	void OnDestroy(){
@@ -32,7 +32,7 @@ public class ObjectPooler : MonoBehaviour{
 		DUSTprefab = Resources.Load<GameObject> ("Prefabs/Dust");
 		textBubblePrefab = Resources.Load<GameObject>("Prefabs/textBubblePrefab");
 
-		tranform = GetComponent<Transform> ();
+		poolerTransform = GetComponent<Transform> ();
 		// Both statics point at this object: pooled objects are parented here on load and again on
 		// kill.
 		currentTransform = GetComponent<Transform>();
@@ -225,7 +225,7 @@ public class ObjectPooler : MonoBehaviour{
 	private static void kill(GameObject gameObject){
 		gameObject.SetActive(false);
 		// Killed objects return under the pooler so a stuck missile no longer follows its target.
-		gameObject.GetComponent<Transform>().SetParent(tranform);
+		gameObject.GetComponent<Transform>().SetParent(poolerTransform);
 		gameObject.GetComponent<Transform>().rotation = Quaternion.identity;
 	}
 }

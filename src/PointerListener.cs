@@ -31,7 +31,7 @@ public class PointerListener : MonoBehaviour, IPointerDownHandler, IPointerExitH
 
 	}
 
-	public void update(float deltaTime, bool changeOccured) {
+	public void update(float deltaTime, bool changeOccurred) {
 		if (isPressed) {
 			Debug.Log ("IS PRESSED");
 			this.timePressed += deltaTime;
@@ -40,7 +40,7 @@ public class PointerListener : MonoBehaviour, IPointerDownHandler, IPointerExitH
 				showDescription ();
 			}
 		}
-		if (changeOccured) {
+		if (changeOccurred) {
 			this.refresh ();
 		}
 	}

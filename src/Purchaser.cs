@@ -6,10 +6,10 @@ using UnityEngine.UI;
 public class Purchaser : MonoBehaviour, IStoreListener {
     [SerializeField]
     PurchaseIndicatorScreen dimScreenIndicator;
-    static PurchaseIndicatorScreen pieceOfShitIndicator;
+    static PurchaseIndicatorScreen staticDimScreenIndicator;
 
     void Start() {
-        pieceOfShitIndicator = dimScreenIndicator;
+        staticDimScreenIndicator = dimScreenIndicator;
         this.initialize();
     }
 
@@ -263,20 +263,20 @@ public class Purchaser : MonoBehaviour, IStoreListener {
 
     void showPurchaseScreen() {
         Debug.Log("SHOW DIM SCREEN");
-        pieceOfShitIndicator.check();
-        pieceOfShitIndicator.showPurchaseScreen();
+        staticDimScreenIndicator.check();
+        staticDimScreenIndicator.showPurchaseScreen();
     }
 
     void hideDimScreen() {
         Debug.Log("HIDE DIM SCREEN");
-        pieceOfShitIndicator.check();
-        pieceOfShitIndicator.hidePurchaseScreen();
+        staticDimScreenIndicator.check();
+        staticDimScreenIndicator.hidePurchaseScreen();
 	}
 
 
     void showErrorScreen() {
         GameStatus.playError();
-        pieceOfShitIndicator.showErrorScreen();
+        staticDimScreenIndicator.showErrorScreen();
     }
 
 
